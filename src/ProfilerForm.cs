@@ -114,19 +114,19 @@ namespace Profiler
                 switch (cmbVersion.SelectedIndex)
                 {
                     case 0:
-                        _trace.ProfilerVersion = ProfilerVersion.vs2010;
+                        _trace.ProfilerVersion = Profiler.ProfilerVersion.vs2010;
                         break;
                     case 1:
-                        _trace.ProfilerVersion = ProfilerVersion.vs2012;
+                        _trace.ProfilerVersion = Profiler.ProfilerVersion.vs2012;
                         break;
                     case 2:
-                        _trace.ProfilerVersion = ProfilerVersion.vs2013;
+                        _trace.ProfilerVersion = Profiler.ProfilerVersion.vs2013;
                         break;
                     case 3:
-                        _trace.ProfilerVersion = ProfilerVersion.vs2015;
+                        _trace.ProfilerVersion = Profiler.ProfilerVersion.vs2015;
                         break;
                     default:
-                        _trace.ProfilerVersion = ProfilerVersion.vs2013;
+                        _trace.ProfilerVersion = Profiler.ProfilerVersion.vs2013;
                         break;
                 }
 
