@@ -129,8 +129,7 @@ namespace Profiler
 			startInfo.FileName = Path.Combine(startInfo.WorkingDirectory, prog);
 			startInfo.Arguments = parameters.Trim();
 
-			// Log line only; FileName is already a full path, so the directory appears twice.
-			string header = string.Format("COMMAND: {0}\\{1} {2}\r\n", startInfo.WorkingDirectory, startInfo.FileName, startInfo.Arguments);
+			string header = string.Format("COMMAND: {0} {1}\r\n", startInfo.FileName, startInfo.Arguments);
 
 
 			if ( LogFile != null)

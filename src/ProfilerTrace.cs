@@ -32,9 +32,8 @@ namespace Profiler
 		{
 			get
 			{
-				// Trace and coverage are routed to VSPerf on every OS, but Start rejects them on
-				// that path, so only sampling can start there.
-				return this.SampleMethod != Profiler.SampleMethod.Sample || UseVsPerfForCPUSampling;
+				// Only CPU sampling goes to VSPerf; trace and coverage stay on VSPerfCmd.
+				return this.SampleMethod == Profiler.SampleMethod.Sample && UseVsPerfForCPUSampling;
 			}
 		}
 
