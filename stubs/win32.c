@@ -2,10 +2,14 @@
  * under Mono on Linux: only the imported functions. Window, process and token handles are plain
  * non-zero values; CreateProcessWithTokenW really starts the program. Built by gcc into
  * libwin32stub.so, which Profiler.exe.config maps the three DLLs to. */
+#define _GNU_SOURCE
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
+#include <errno.h>
+#include <fcntl.h>
+#include <sys/wait.h>
 
 typedef int BOOL;
 typedef uint32_t DWORD;
@@ -66,25 +70,51 @@ static char *utf8(const uint16_t *s)
 	return out;
 }
 
-/* Runs the command line with /bin/sh, which execs the program so that the pid is its own; fails
- * where the application is not an executable file. */
+/* Splits the command line at spaces outside double quotes, and returns only once the child has
+ * executed the application, so that the pid is the program's own; fails where it cannot be run. */
 BOOL CreateProcessWithTokenW(HANDLE token, DWORD logonFlags, const uint16_t *applicationName,
 	uint16_t *commandLine, DWORD creationFlags, void *environment, const uint16_t *currentDirectory,
 	void *startupInfo, PROCESS_INFORMATION *processInformation)
 {
-	char *application = utf8(applicationName), *line = utf8(commandLine);
-	char *script = malloc(strlen(line) + 6);
-	strcpy(script, "exec ");
-	strcat(script, line);
-	BOOL started = access(application, X_OK) == 0;
-	pid_t pid = started ? fork() : -1;
-	if (pid == 0) {
-		execl("/bin/sh", "sh", "-c", script, (char *)NULL);
-		_exit(127);
+	char *application = utf8(applicationName), *line = utf8(commandLine), *out = line, *in = line;
+	char **argv = calloc(strlen(line) + 1, sizeof(char *));
+	int argc = 0, quoted = 0;
+	while (*in) {
+		while (*in == ' ' || *in == '\t')
+			in++;
+		if (!*in)
+			break;
+		argv[argc++] = out;
+		for (; *in && (quoted || (*in != ' ' && *in != '\t')); in++) {
+			if (*in == '"')
+				quoted = !quoted;
+			else
+				*out++ = *in;
+		}
+		*out++ = 0;
+		if (*in)
+			in++;
+	}
+	int status[2], error = 0;
+	pid_t pid = -1;
+	if (pipe2(status, O_CLOEXEC) == 0) {
+		pid = fork();
+		if (pid == 0) {
+			execv(application, argv);
+			error = errno;
+			write(status[1], &error, sizeof error);
+			_exit(127);
+		}
+		close(status[1]);
+		if (pid > 0 && read(status[0], &error, sizeof error) > 0) {
+			waitpid(pid, NULL, 0);
+			pid = -1;
+		}
+		close(status[0]);
 	}
 	free(application);
 	free(line);
-	free(script);
+	free(argv);
 	if (pid < 0)
 		return 0;
 	processInformation->hProcess = processInformation->hThread = (HANDLE)1;
