@@ -40,7 +40,7 @@ namespace Profiler.Tests
 			return (T)form.Controls.Find(name, true).Single();
 		}
 
-		internal static Control Find(Control parent, Func<Control, bool> match)
+		private static Control Find(Control parent, Func<Control, bool> match)
 		{
 			return parent.Controls.Cast<Control>().Select(c => match(c) ? c : Find(c, match)).FirstOrDefault(c => c != null);
 		}
@@ -48,7 +48,7 @@ namespace Profiler.Tests
 		/// <summary>
 		/// Answers the next modal dialog that the message loop shows, while the returned timer lives.
 		/// </summary>
-		internal static Timer Answer(Action<Form> answer)
+		private static Timer Answer(Action<Form> answer)
 		{
 			Timer timer = new Timer { Interval = 200 };
 			timer.Tick += (s, e) =>
