@@ -91,9 +91,9 @@ BOOL CreateProcessWithTokenW(HANDLE token, DWORD logonFlags, const uint16_t *app
 			else
 				*out++ = *in;
 		}
-		*out++ = 0;
 		if (*in)
 			in++;
+		*out++ = 0;
 	}
 	int status[2], error = 0;
 	pid_t pid = -1;
