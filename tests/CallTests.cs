@@ -27,6 +27,11 @@ namespace Profiler.Tests
 			return "COMMAND: " + Path.Combine(Environment.CurrentDirectory, "Performance Tools " + version, folder, tool) + " ";
 		}
 
+		private static string[] Commands(string log)
+		{
+			return log.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => line.StartsWith("COMMAND: ")).ToArray();
+		}
+
 		private ProfilerTrace Trace(Process process, Profiler.SampleMethod method)
 		{
 			return new ProfilerTrace(process, Path.Combine(output, "trace.vsp")) { SampleMethod = method, DebugFile = Path.Combine(output, "trace.txt") };
@@ -59,7 +64,7 @@ namespace Profiler.Tests
 				Tool("vs2013", "x64", "VSPerfCmd.exe") + "/shutdown",
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/sampleoff",
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/traceoff" };
-			Assert.Equal(commands, log.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => line.StartsWith("COMMAND: ")));
+			Assert.Equal(commands, Commands(log));
 			Assert.True(File.Exists(trace.Path));
 		}
 
@@ -130,7 +135,7 @@ namespace Profiler.Tests
 				Tool("vs2013", "", "VsPerfCLREnv.exe") + "/traceon",
 				Tool("vs2013", "", "VsPerfCLREnv.exe") + "/sampleoff",
 				Tool("vs2013", "", "VsPerfCLREnv.exe") + "/traceoff" };
-			Assert.Equal(commands, FormTests.Log(log, "OUTPUT: VsPerfCLREnv.exe /traceoff").Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Where(line => line.StartsWith("COMMAND: ")));
+			Assert.Equal(commands, Commands(FormTests.Log(log, "OUTPUT: VsPerfCLREnv.exe /traceoff")));
 		}
 	}
 }
