@@ -109,12 +109,12 @@ namespace Profiler.Tests
 		}
 
 		/// <summary>
-		/// The debug file beside the trace once it holds the text: tool output is logged as it arrives.
+		/// The debug file beside the trace once it holds the text (up to 20 s): tool output is logged as it arrives, on thread-pool threads.
 		/// </summary>
 		internal static string Log(string vsp, string text = "COMMAND: ")
 		{
 			string log = Path.ChangeExtension(vsp, ".txt");
-			for (int i = 0; i < 50 && !(File.Exists(log) && File.ReadAllText(log).Contains(text)); i++)
+			for (int i = 0; i < 200 && !(File.Exists(log) && File.ReadAllText(log).Contains(text)); i++)
 			{
 				System.Threading.Thread.Sleep(100);
 			}
@@ -228,7 +228,7 @@ namespace Profiler.Tests
 		[Fact]
 		public void DebugFileLogsCommandsAndOutput()
 		{
-			string log = Log(StartOnExistingProcess(true), "OUTPUT: ");
+			string log = Log(StartOnExistingProcess(true), "OUTPUT: VSPerf.exe /attach:" + sleep.Id);
 			Assert.Contains("COMMAND: ", log);
 			Assert.Contains("OUTPUT: VSPerf.exe /attach:" + sleep.Id, log);
 		}
