@@ -81,7 +81,7 @@ namespace Profiler
 					throw new ArgumentException();
 				}
 
-				options += string.Format(" /file:{0}", this.Path);
+				options += string.Format(" /file:\"{0}\"", this.Path);
 
 				this.StartVSPerf(options);
 
@@ -127,7 +127,7 @@ namespace Profiler
 				throw new ArgumentException();
 			}
 
-			parameters += string.Format(" /output:{0}", Path);
+			parameters += string.Format(" /output:\"{0}\"", Path);
 
 			this.StartVSPerfCmd(parameters);
 		}

@@ -11,7 +11,8 @@ namespace Profiler.Tests
 	/// </summary>
 	public class CallTests : IDisposable
 	{
-		private readonly string output = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+		// A space in the folder, as in a user's documents folder: the tools must get the report path whole.
+		private readonly string output = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "profiler output " + Guid.NewGuid())).FullName;
 		private readonly Process sleep = Process.Start("/bin/sleep", "60");
 		private readonly Process self = Process.GetCurrentProcess();
 
@@ -59,7 +60,7 @@ namespace Profiler.Tests
 			string[] commands = {
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/sampleon",
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/traceon",
-				Tool("vs2013", "x64", "VSPerfCmd.exe") + "/start:" + mode + " /attach:" + self.Id + " /output:" + trace.Path,
+				Tool("vs2013", "x64", "VSPerfCmd.exe") + "/start:" + mode + " /attach:" + self.Id + " /output:\"" + trace.Path + "\"",
 				Tool("vs2013", "x64", "VSPerfCmd.exe") + "/detach:" + self.Id,
 				Tool("vs2013", "x64", "VSPerfCmd.exe") + "/shutdown",
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/sampleoff",
