@@ -30,15 +30,20 @@ namespace Profiler
 		public static string GetOwner(this Process process)
 		{
 			string wmiQuery = string.Concat("Select * From Win32_Process Where ProcessID = ", process.Id);
-			ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery);
-			ManagementObjectCollection result = searcher.Get();
-			foreach (ManagementObject obj in result)
+			using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(wmiQuery))
+			using (ManagementObjectCollection result = searcher.Get())
 			{
-				string[] args = new string[] { string.Empty, string.Empty };
-				int returnVal = Convert.ToInt32(obj.InvokeMethod("GetOwner", args));
-				if (returnVal == 0)
+				foreach (ManagementObject obj in result)
 				{
-					return args[1] + "\\" + args[0];
+					using (obj)
+					{
+						string[] args = new string[] { string.Empty, string.Empty };
+						int returnVal = Convert.ToInt32(obj.InvokeMethod("GetOwner", args));
+						if (returnVal == 0)
+						{
+							return args[1] + "\\" + args[0];
+						}
+					}
 				}
 			}
 			// Reached when no process matches the id or every GetOwner call fails.

@@ -10,8 +10,11 @@ using System.Linq;
 
 namespace System.Management
 {
-	public class ManagementBaseObject
+	public class ManagementBaseObject : IDisposable
 	{
+		public void Dispose()
+		{
+		}
 	}
 
 	public class ManagementObject : ManagementBaseObject
@@ -56,13 +59,17 @@ namespace System.Management
 		}
 	}
 
-	public class ManagementObjectCollection
+	public class ManagementObjectCollection : IDisposable
 	{
 		private readonly List<ManagementBaseObject> objects;
 
 		internal ManagementObjectCollection(List<ManagementBaseObject> objects)
 		{
 			this.objects = objects;
+		}
+
+		public void Dispose()
+		{
 		}
 
 		public ManagementObjectEnumerator GetEnumerator()
@@ -106,13 +113,17 @@ namespace System.Management
 		}
 	}
 
-	public class ManagementObjectSearcher
+	public class ManagementObjectSearcher : IDisposable
 	{
 		private readonly string query;
 
 		public ManagementObjectSearcher(string queryString)
 		{
 			query = queryString;
+		}
+
+		public void Dispose()
+		{
 		}
 
 		/// <summary>
