@@ -150,12 +150,14 @@ namespace Profiler
             // The radio is checked first so the matching controls are enabled even if the dialog
             // is cancelled.
             rbtExistingProcess.Checked = true;
-            SelectProcessForm selectProcess = new SelectProcessForm();
-            if (selectProcess.ShowDialog() == DialogResult.OK)
+            using (SelectProcessForm selectProcess = new SelectProcessForm())
             {
-                _existingProcess = selectProcess.SelectedProcess;
-                txtProcess.Text = "PID " + _existingProcess.Id + " - " + _existingProcess.ProcessName;
-                btnStartStop.Enabled = true;
+                if (selectProcess.ShowDialog() == DialogResult.OK)
+                {
+                    _existingProcess = selectProcess.SelectedProcess;
+                    txtProcess.Text = "PID " + _existingProcess.Id + " - " + _existingProcess.ProcessName;
+                    btnStartStop.Enabled = true;
+                }
             }
         }
 
