@@ -16,7 +16,7 @@ namespace Profiler
 			get
 			{
 				// A target in another Windows session needs the /CS switch when attaching.
-				return !(Process.SessionId == Process.GetCurrentProcess().SessionId);
+				return Process.SessionId != Process.GetCurrentProcess().SessionId;
 			}
 		}
 		public string Path { get; protected set; }
@@ -143,7 +143,7 @@ namespace Profiler
 			// Detach comes before shutdown so the monitor stops collecting from the process before
 			// it closes its output file.
 			this.StartVSPerfCmd(string.Format("/detach:{0}", Process.Id));
-			this.StartVSPerfCmd(string.Format("/shutdown"));
+			this.StartVSPerfCmd("/shutdown");
 
 			if (this.Process.IsManaged())
 			{
