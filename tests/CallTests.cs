@@ -45,7 +45,7 @@ namespace Profiler.Tests
 			trace.Start();
 			Assert.Contains("/attach:" + sleep.Id, File.ReadAllText(trace.Path));
 			trace.Stop();
-			Assert.Contains("/detach", FormTests.Log(trace.DebugFile, "/detach"));
+			Assert.Contains("/detach", FormTests.Log(trace.DebugFile, "OUTPUT: VSPerf.exe /detach"));
 		}
 
 		[Theory]
@@ -56,7 +56,7 @@ namespace Profiler.Tests
 			ProfilerTrace trace = Trace(self, method);
 			trace.Start();
 			trace.Stop();
-			string log = FormTests.Log(trace.DebugFile, "/traceoff");
+			string log = FormTests.Log(trace.DebugFile, "OUTPUT: VsPerfCLREnv.exe /traceoff");
 			string[] commands = {
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/sampleon",
 				Tool("vs2013", "x64", "VsPerfCLREnv.exe") + "/traceon",
@@ -77,7 +77,7 @@ namespace Profiler.Tests
 			trace.Pause();
 			trace.Resume();
 			trace.Stop();
-			string log = FormTests.Log(trace.DebugFile, "/processon");
+			string log = FormTests.Log(trace.DebugFile, "OUTPUT: VSPerfCmd.exe /shutdown");
 			Assert.Contains("/processoff:" + sleep.Id, log);
 			Assert.Contains("/processon:" + sleep.Id, log);
 		}

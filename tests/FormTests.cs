@@ -114,11 +114,23 @@ namespace Profiler.Tests
 		internal static string Log(string vsp, string text = "COMMAND: ")
 		{
 			string log = Path.ChangeExtension(vsp, ".txt");
-			for (int i = 0; i < 200 && !(File.Exists(log) && File.ReadAllText(log).Contains(text)); i++)
+			for (int i = 0; i < 200 && !(File.Exists(log) && Read(log).Contains(text)); i++)
 			{
 				System.Threading.Thread.Sleep(100);
 			}
-			return File.ReadAllText(log);
+			return Read(log);
+		}
+
+		/// <summary>
+		/// Reads the file while letting the program append to it: Mono, like Windows, refuses a writer while a
+		/// reader shares for reading only, and the tool output line being appended then is lost.
+		/// </summary>
+		private static string Read(string path)
+		{
+			using (StreamReader reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+			{
+				return reader.ReadToEnd();
+			}
 		}
 
 		[Fact]
@@ -222,7 +234,7 @@ namespace Profiler.Tests
 			string vsp = StartOnExistingProcess(true);
 			Click("btnStartStop");
 			Assert.Equal("Start", Get<Button>("btnStartStop").Text);
-			Assert.Contains("/detach", Log(vsp));
+			Assert.Contains("/detach", Log(vsp, "OUTPUT: VSPerf.exe /detach"));
 		}
 
 		[Fact]
@@ -245,7 +257,7 @@ namespace Profiler.Tests
 		{
 			string vsp = StartOnExistingProcess(true);
 			form.Close();
-			Assert.Contains("/detach", Log(vsp));
+			Assert.Contains("/detach", Log(vsp, "OUTPUT: VSPerf.exe /detach"));
 		}
 	}
 }
